@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media.Imaging;
 using Common.WinInterop.Memory;
@@ -48,6 +49,7 @@ namespace MemOptimizerCore
         private double _percenFree;
         private bool _enableButtons;
         private string _optimizeText = "Recover Free Memory";
+        private bool _figuresRead;
 
         #endregion
 
@@ -139,6 +141,41 @@ namespace MemOptimizerCore
 
         #endregion
 
+        #region Public methods
+
+        /// <summary>
+        ///   Reads the memory figures into the binds; the first figures enable the button.
+        /// </summary>
+        public void ReadMemoryFigures()
+        {
+            var status = MemoryStatus.Read();
+            TotalRam = string.Format("{0:0.0} GB", status.Installed / 1073741824.0);
+            PercentUsed = status.PercentUsed;
+            PercentCached = status.PercentCached;
+            PercentReserved = status.PercentReserved;
+            PercentFree = status.PercentFree;
+            if (_figuresRead)
+                return;
+            _figuresRead = true;
+            ButtonOptimizeEnable = true;
+        }
+
+        /// <summary>
+        ///   Recovers free memory and returns the MB recovered.
+        /// </summary>
+        public async Task<long> RecoverMemory()
+        {
+            ButtonOptimizeEnable = false;
+            ButtonOptimizeText = "Recovering...";
+            var before = MemoryStatus.Read().Available;
+            await Task.Run(new Action(MemoryOptimizer.EmptyWorkingSets));
+            var after = MemoryStatus.Read().Available;
+            ButtonOptimizeText = "Recover Free Memory";
+            ButtonOptimizeEnable = true;
+            return Math.Max(0, (after - before) / 1048576);
+        }
+
+        #endregion
 
         #region Private methods
 
