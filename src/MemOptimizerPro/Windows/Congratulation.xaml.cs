@@ -19,7 +19,7 @@ namespace MemOptimizerPro.Windows
 
             if (Environment.OSVersion.Version.Major > 5)
             {
-                if (Environment.OSVersion.Version.Minor > 0)
+                if (Environment.OSVersion.Version.Major > 6 || Environment.OSVersion.Version.Minor > 0)
                 {
                     Icon = BitmapFrame.Create(new Uri("pack://application:,,,/memory_optimizer.ico", UriKind.RelativeOrAbsolute));
                 }
