@@ -25,11 +25,11 @@ namespace MemOptimizerCore
 
         #region Properties
 
-        private static MainViewModel _memoOptimizerVm;
+        private static MainViewModel _current;
 
         public static MainViewModel Current
         {
-            get { return _memoOptimizerVm ?? (_memoOptimizerVm = new MainViewModel()); }
+            get { return _current ?? (_current = new MainViewModel()); }
         }
         public ActivationViewModel ActivationVm { get; private set; }
 
@@ -43,11 +43,11 @@ namespace MemOptimizerCore
 
         private int _progressSize = 128;
         private string _totalRam = "(calculating)";
-        private double _percenUsed;
-        private double _percenCached;
-        private double _percenReserved;
-        private double _percenFree;
-        private bool _enableButtons;
+        private double _percentUsed;
+        private double _percentCached;
+        private double _percentReserved;
+        private double _percentFree;
+        private bool _buttonOptimizeEnable;
         private string _optimizeText = "Recover Free Memory";
         private bool _figuresRead;
 
@@ -80,38 +80,38 @@ namespace MemOptimizerCore
 
         public double PercentUsed
         {
-            get { return _percenUsed; }
+            get { return _percentUsed; }
             set
             {
-                _percenUsed = value;
+                _percentUsed = value;
                 OnPropertyChanged("PercentUsed");
             }
         }
         public double PercentCached
         {
-            get { return _percenCached; }
+            get { return _percentCached; }
             set
             {
-                _percenCached = value;
+                _percentCached = value;
                 OnPropertyChanged("PercentCached");
             }
         }
         public double PercentReserved
         {
-            get { return _percenReserved; }
+            get { return _percentReserved; }
             set
             {
-                _percenReserved = value;
+                _percentReserved = value;
                 OnPropertyChanged("PercentReserved");
             }
         }
 
         public double PercentFree
         {
-            get { return _percenFree; }
+            get { return _percentFree; }
             set
             {
-                _percenFree = value;
+                _percentFree = value;
                 OnPropertyChanged("PercentFree");
             }
         }
@@ -130,10 +130,10 @@ namespace MemOptimizerCore
 
         public bool ButtonOptimizeEnable
         {
-            get { return _enableButtons; }
+            get { return _buttonOptimizeEnable; }
             set
             {
-                _enableButtons = value;
+                _buttonOptimizeEnable = value;
                 OnPropertyChanged("ButtonOptimizeEnable");
             }
         }
