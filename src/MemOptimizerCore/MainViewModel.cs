@@ -190,7 +190,7 @@ namespace MemOptimizerCore
             DevMateKit.DMFramework.DMFrameworkSettings.CompanyName = "Dratedex";
             DevMateKit.DMFramework.DMFrameworkSettings.ApplicationName = "Memory Optimizer 2";
             DevMateKit.DMFramework.DMFrameworkSettings.ApplicationBundleId = "YOUR_APP_BUNDLE_ID";
-            DevMateKit.DMFramework.DMFrameworkSettings.ApplicationVersion = ((App)System.Windows.Application.Current).AppInfo.FileVersion;
+            DevMateKit.DMFramework.DMFrameworkSettings.ApplicationVersion = ((App)Application.Current).AppInfo.FileVersion;
             DevMateKit.DMFramework.DMFrameworkSettings.Localization = "en";
 
             DevMateKit.DMFramework.DMFrameworkSettings.IsFirstRun = LaunchCounter.Current.GetLaunchCount().Equals(0);
@@ -214,10 +214,9 @@ namespace MemOptimizerCore
 
         private static void InitUpdate()
         {
-            var UF = new DevMateKit.DMUpdates.API.UpdatesFramework();
-            UF.AutoCheckUpdate(Application.Current.Dispatcher,
-                RSSupdate =>
-                    new DevMateKit.DMUpdates.UI.DMUpdatesWindow(RSSupdate)
+            new DevMateKit.DMUpdates.API.UpdatesFramework().AutoCheckUpdate(Application.Current.Dispatcher,
+                update =>
+                    new DevMateKit.DMUpdates.UI.DMUpdatesWindow(update)
                     {
                         BigIconSource = new BitmapImage(new Uri("pack://application:,,,/Images/icon_256.png"))
                     }.ShowDialog());

@@ -38,7 +38,7 @@ namespace MemOptimizerPro.Windows
             TrackingService.TrackEvent(TrackingCategory.Congratulation, TrackingAction.Tweet, freeMemory);
 
             var eventMeasurement = new EventMeasurement(Uri.EscapeDataString(((App) Application.Current).AppInfo.ProductName), "UI", Uri.EscapeDataString("Interaction with app"), "Tweet", ((App)Application.Current).AppInfo.FileVersion, 0);
-            var _ = ((App)Application.Current).SendGoogleReport(eventMeasurement);
+            ((App)Application.Current).SendGoogleReport(eventMeasurement);
 
             Close();
         }
