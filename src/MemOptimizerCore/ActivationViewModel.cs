@@ -1,7 +1,7 @@
 using System;
-using System.Windows.Media.Imaging;using Common.WinInterop.Helpers;
+using System.Windows.Media.Imaging;
+using Common.WinInterop.Helpers;
 using DevMateKit;
-using Application = System.Windows.Application;
 
 namespace MemOptimizerCore
 {
