@@ -56,7 +56,7 @@ namespace MemOptimizerPro.Windows
         private void BtnClose_OnClick(object sender, RoutedEventArgs e)
         {
             if (TweetCheckBox.IsChecked == true)
-                ActionFlagStore.WriteToRegistryHkcu(1 + "_Tweet");
+                ActionFlagStore.WriteToRegistryHkcu("1_Tweet");
 
             Close();
         }
@@ -64,7 +64,7 @@ namespace MemOptimizerPro.Windows
         private void WindowClosing(object sender, CancelEventArgs e)
         {
             if (TweetCheckBox.IsChecked == true)
-                ActionFlagStore.WriteToRegistryHkcu(1 + "_Tweet");
+                ActionFlagStore.WriteToRegistryHkcu("1_Tweet");
         }
         #endregion
     }

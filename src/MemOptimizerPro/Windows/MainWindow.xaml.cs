@@ -33,7 +33,7 @@ namespace MemOptimizerPro.Windows
         private async void OptimizeClick(object sender, RoutedEventArgs e)
         {
             var recovered = await MainViewModel.Current.RecoverMemory();
-            if (!ActionFlagStore.IsWrittenToRegistryHkcu(1 + "_Tweet"))
+            if (!ActionFlagStore.IsWrittenToRegistryHkcu("1_Tweet"))
                 new Congratulation(recovered) { Owner = this }.ShowDialog();
         }
     }
